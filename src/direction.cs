@@ -1,4 +1,4 @@
 using UnityEngine;
  
 [System.Serializable]
-public enum direction:int {X,Y};
+public enum direction:int {X,Y,horizontal=X};

@@ -30,6 +30,12 @@ public class levelsScript : UnityEngine.MonoBehaviour
 		// The stored "opened" count is raised by one, so the level after the last one completed is
 		// also playable; with no saved key this is 1.
 		opened = UnityEngine.PlayerPrefs.GetInt("opened") + 1;
+		// A release puts levels[id] back at x, y and stars[id] at xs, ys; before the first press id
+		// is 0, so they start as the first level's own place.
+		x = ((buttonsAutosize)(levels[0]).GetComponent(typeof(buttonsAutosize))).GetDefaultX();
+		y = ((buttonsAutosize)(levels[0]).GetComponent(typeof(buttonsAutosize))).GetDefaultY();
+		xs = ((buttonsAutosize)(stars[0]).GetComponent(typeof(buttonsAutosize))).GetDefaultX();
+		ys = ((buttonsAutosize)(stars[0]).GetComponent(typeof(buttonsAutosize))).GetDefaultY();
 		for (int i = 0; i < UnityScript.Lang.Extensions.get_length(levels); i++)
 		{
 			// Each button's name must parse as its level number, and stars[i] must belong to
@@ -90,8 +96,7 @@ public class levelsScript : UnityEngine.MonoBehaviour
 				}
 			}
 			// On release the highlight of levels[id] is undone whether or not a level was pressed;
-			// id keeps its last value, starting at 0, and x, y, xs, ys still hold the sizes saved
-			// at that press.
+			// id keeps its last value, starting at 0, and x, y, xs, ys hold that level's place.
 			if (touch.phase == UnityEngine.TouchPhase.Ended)
 			{
 				for (int i = 0; i < UnityScript.Lang.Extensions.get_length(levels); i++)
