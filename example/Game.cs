@@ -122,7 +122,7 @@ public static class Game
 		}
 	}
 
-	public static bool OnScreen(GUIText text)
+	static bool OnScreen(GUIText text)
 	{
 		Vector3 p = text.transform.position;
 		return p.x >= 0 && p.x <= 1 && p.y >= 0 && p.y <= 1;

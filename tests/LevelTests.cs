@@ -32,7 +32,9 @@ public class LevelTests : Play
 		EnterLevel(2);
 		Do("tap star1");
 		int score = PlayToEnd() * 10 + 500;
-		Do("wait 3");
+		Do("wait 1");
+		Assert.InRange(int.Parse(Text("score").Substring(7)), 1, score - 1);
+		Do("wait 2");
 		Assert.Equal("score: " + score, Text("score"));
 		Assert.Equal("new highscore", Text("highScore"));
 		Assert.Equal(2, PlayerPrefs.GetInt("opened"));
