@@ -97,12 +97,8 @@ public static class Game
 
 	public static bool Show(string name)
 	{
-		GameObject g = GameObject.Find(name);
-		if (!g)
-		{
-			Console.WriteLine("no " + name + " in the scene");
-			return false;
-		}
+		GameObject g = Named(name);
+		if (!g) return false;
 		Texture texture = g.guiTexture ? g.guiTexture.texture : g.renderer ? g.renderer.material.mainTexture : null;
 		Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0} at {1} rotation {2:0.##} texture {3}",
 			name, g.transform.position, g.transform.rotation.eulerAngles.z, texture ? texture.name : "none"));
@@ -150,14 +146,17 @@ public static class Game
 		return float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out number);
 	}
 
-	static GameObject Target(string name)
+	static GameObject Named(string name)
 	{
 		GameObject g = GameObject.Find(name);
-		if (!g)
-		{
-			Console.WriteLine("no " + name + " in the scene");
-			return null;
-		}
+		if (!g) Console.WriteLine("no " + name + " in the scene");
+		return g;
+	}
+
+	static GameObject Target(string name)
+	{
+		GameObject g = Named(name);
+		if (!g) return null;
 		if (!OnScreen(Point(g)))
 		{
 			Console.WriteLine(name + " is off screen");
