@@ -105,15 +105,16 @@ public static class Game
 		return true;
 	}
 
-	// The scene, then each GUIText and GUITexture on screen with its text or texture.
+	// The scene, then each GUIText and GUITexture on screen and not fully transparent, with its
+	// text or texture.
 	public static void PrintScreen()
 	{
 		Console.WriteLine("scene " + Application.loadedLevelName);
 		foreach (GameObject g in Engine.Objects)
 		{
 			GUIText text = g.GetComponent<GUIText>();
-			if (text && OnScreen(text)) Console.WriteLine("  " + g.name + ": \"" + text.text + "\"");
-			if (g.guiTexture && OnScreen(Centre(g.guiTexture)))
+			if (text && text.material.color.a > 0 && OnScreen(text)) Console.WriteLine("  " + g.name + ": \"" + text.text + "\"");
+			if (g.guiTexture && g.guiTexture.color.a > 0 && OnScreen(Centre(g.guiTexture)))
 				Console.WriteLine("  " + g.name + ": " + (g.guiTexture.texture ? g.guiTexture.texture.name : "none"));
 		}
 	}
