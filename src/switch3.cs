@@ -84,11 +84,12 @@ public class switch3 : MonoBehaviour
 					}
 				}
 			}
-			if (touch.phase == TouchPhase.Ended	&& (touch.fingerId == fingerId))
+			if ((touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)	&& (touch.fingerId == fingerId))
 			{
 				canRotate = false;
 				renderer.material.mainTexture = usualTexture;
-				// Zeroing the delta stops the objects as soon as the finger lifts.
+				// Zeroing the delta stops the objects as soon as the finger lifts or the touch is
+				// cancelled.
 				deltaAngle = 0;
 			}
 			if ((canRotate == true)	&&	(touch.fingerId == fingerId))

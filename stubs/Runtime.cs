@@ -14,7 +14,7 @@ namespace UnityEngine
 		public static float timeSinceLevelLoad { get { return (float)(Engine.Now - Engine.LevelLoadedAt); } }
 	}
 
-	public enum TouchPhase { Began, Moved, Ended }
+	public enum TouchPhase { Began, Moved, Ended, Canceled }
 
 	public enum KeyCode { Escape }
 
